@@ -166,7 +166,7 @@ public class EjournalReport_HistoryOfCreateEJournalReport : System.Web.UI.Page, 
         if (genStartDate != "")
             sqlBillTran += "\r\n AND SaleDate >= '" + genStartDate + "'";
 
-        if (genStartDate != "")
+        if (genEndDate != "")
             sqlBillTran += "\r\n AND SaleDate <= '" + genEndDate + "'";
 
         if (shopId != "" && shopId != "-1")
@@ -190,7 +190,7 @@ public class EjournalReport_HistoryOfCreateEJournalReport : System.Web.UI.Page, 
         if (genStartDate != "")
             sqlBillTran += "\r\n AND SaleDate >= '" + genStartDate + "'";
 
-        if (genStartDate != "")
+        if (genEndDate != "")
             sqlBillTran += "\r\n AND SaleDate <= '" + genEndDate + "'";
 
         if (shopId != "" && shopId != "-1")
@@ -454,7 +454,7 @@ public class EjournalReport_HistoryOfCreateEJournalReport : System.Web.UI.Page, 
                             genColor = "background-color: #FAAFBA;'";
                         }
 
-                        if (condition >= start && condition < end)
+                        if (condition > start && condition <= end)
                         {
                             newTable.Append("<tr style='min-width:980px;height: 23px;" + genColor + "'>");
                             newTable.Append("<td align='center'>" + count + "</td>");
