@@ -219,11 +219,17 @@ public class EjournalReport_HistoryOfCreateEJournalReport : System.Web.UI.Page, 
         if (shopId != "" && shopId != "-1")
             sqlBillEPrint += "\r\n AND ShopID IN("+ formatIdList(shopId) +")";
 
-        if (transId != "" && transId != "-1")
-            sqlBillEPrint += "\r\n AND TransactionID IN(" + transId + ")";
+        if (transId != "-1")
+        {
+            String[] tranIds = transId.Split(',');
+            String[] compIds = compId.Split(',');
+            String billIds = "(NULL,NULL)"; //matches no bill
 
-        if (compId != "" && compId != "-1")
-            sqlBillEPrint += "\r\n AND ComputerID IN(" + compId + ")";
+            for (int i = 0; transId != "" && i < tranIds.Length; i++)
+                billIds += ",(" + tranIds[i] + "," + compIds[i] + ")";
+
+            sqlBillEPrint += "\r\n AND (TransactionID,ComputerID) IN(" + billIds + ")";
+        }
 
         sqlBillEPrint += "\r\n GROUP BY ShopID,SaleDate";
         sqlBillEPrint += "\r\n ORDER BY ShopID,SaleDate DESC";
@@ -429,11 +435,11 @@ public class EjournalReport_HistoryOfCreateEJournalReport : System.Web.UI.Page, 
                         newTable.Append("</tr>");
                     }
 
-                    genColor = "";
                     for (int j = 0; j < foundRow.Length; j++)
                     {
                         condition++;
                         count++;
+                        genColor = "";
 
                         filterCondition = "ShopID=" + rsShop.Rows[i]["ProductLevelID"].ToString() + " AND SaleDate='#" +
                             foundRow[j]["SaleDate"] + "#'";
@@ -451,7 +457,7 @@ public class EjournalReport_HistoryOfCreateEJournalReport : System.Web.UI.Page, 
                         }
                         else if (foundRow[j]["GenStatus"].ToString() == "99")
                         {
-                            genColor = "background-color: #FAAFBA;'";
+                            genColor = "background-color: #FAAFBA;";
                         }
 
                         if (condition > start && condition <= end)

@@ -77,6 +77,12 @@ public class ReportTests
     }
 
     [Fact]
+    public void DayWithoutReceiptsCountsNoEJournal()
+    {
+        Assert.Contains("<td align='center'>02 January 2026</td><td align='center'>Not Found</td><td align='center'>Not Found</td>", Search("1", "2026-01-02", "2026-01-02"));
+    }
+
+    [Fact]
     public void SearchWithNoDataShowsNoDataRow()
     {
         Assert.Contains("<td colspan='8' align='center'>ไม่มีข้อมูล</td>", Search("-1", "2025-01-01", "2025-01-31"));

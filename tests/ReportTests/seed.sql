@@ -15,6 +15,7 @@ INSERT INTO historyofcreateejournal SELECT 4, '2027-01-01' + INTERVAL seq DAY, 1
 INSERT INTO ordertransaction VALUES
   (1, 1, 1, '2026-01-01', 2, 101), (2, 1, 1, '2026-01-01', 5, 102), (3, 1, 1, '2026-01-01', 9, 103), (4, 1, 1, '2026-01-01', 2, 0),
   (5, 2, 2, '2026-01-01', 8, 201);
-INSERT INTO eprintreceipttransactiondetail VALUES (1, 1, 1, '2026-01-01'), (5, 2, 2, '2026-01-01');
+-- E-Journal entries of no counted receipt: transaction 5 on computer 1, and one on a day without receipts.
+INSERT INTO eprintreceipttransactiondetail VALUES (1, 1, 1, '2026-01-01'), (5, 2, 2, '2026-01-01'), (5, 1, 1, '2026-01-01'), (6, 1, 1, '2026-01-02');
 INSERT INTO ordertransactionfulltaxinvoice VALUES (1, 1, 1, '2026-01-01'), (2, 1, 1, '2026-01-01');
 INSERT INTO eprintfulltaxinvoicedetail VALUES (1, 1, 1, '2026-01-01');
