@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-public class EjournalReport_HistoryOfCreateEJournalReport : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
+public class EjournalReport_HistoryOfCreateEJournalReport : System.Web.UI.Page
 {
     MySql.Data.MySqlClient.MySqlConnection conn = new MySql.Data.MySqlClient.MySqlConnection();
     POSMySQL.POSControl.CDBUtil db = new POSMySQL.POSControl.CDBUtil();

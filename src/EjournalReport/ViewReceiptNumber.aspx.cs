@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 
-public class EjournalReport_ViewReceiptNumber : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
+public class EjournalReport_ViewReceiptNumber : System.Web.UI.Page
 {
     MySql.Data.MySqlClient.MySqlConnection conn = new MySql.Data.MySqlClient.MySqlConnection();
     POSMySQL.POSControl.CDBUtil db = new POSMySQL.POSControl.CDBUtil();
