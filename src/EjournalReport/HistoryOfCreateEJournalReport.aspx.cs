@@ -520,7 +520,7 @@ public class EjournalReport_HistoryOfCreateEJournalReport : System.Web.UI.Page
                 {
                     if (i > 5 && i == from)
                     {
-                        newTable.Append("<a href='HistoryOfCreateEJournalReport.aspx?page=" + 1 + "' onClick='submitForm();'>first </a>");
+                        newTable.Append("<a href='HistoryOfCreateEJournalReport.aspx?page=1' onClick='submitForm();'>first </a>");
                         newTable.Append("<a href='HistoryOfCreateEJournalReport.aspx?page=" + (from - 1) + "' onClick='submitForm();'>... </a>");
                     }
 
